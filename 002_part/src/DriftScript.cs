@@ -38,6 +38,33 @@ public class DriftScript : MonoBehaviour
 		rb = GetComponent<Rigidbody>();
     }
 
+	/// <summary>
+	/// The car drifts while it moves with its velocity well off its heading. Drifting plays the
+	/// smoke and adds the distance covered to driftdistance and, in drift mode, times
+	/// driftingVal to GameController.driftAdd.
+	/// </summary>
+	void Update()
+	{
+		bool drifting = rb.velocity.magnitude > 3f && Vector3.Angle(transform.forward, rb.velocity) > 20f;
+		if (drifting)
+		{
+			float distance = rb.velocity.magnitude * Time.deltaTime;
+			driftdistance += distance;
+			if (GameController.isDrifting)
+			{
+				GameController.driftAdd += distance * GameController.driftingVal;
+			}
+		}
+		if (drifting != isdrift)
+		{
+			foreach (ParticleSystem p in smoke)
+			{
+				if (drifting) p.Play(); else p.Stop();
+			}
+		}
+		isdrift = drifting;
+	}
+
     public void CheckPointsDispaly()
     {
         CheckPointCountText.text = GameController.currentPoint + " / " + GameController.Total_checkPoints;

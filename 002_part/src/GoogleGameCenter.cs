@@ -66,7 +66,7 @@ public class GoogleGameCenter : MonoBehaviour
         Debug.Log("Trying to SignIn...");
 
         // Sign-in starts only when the player is not authenticated. Every successful sign-in
-        // grants the achievement and 1000 coins, and MainMenu.inst must be set when the callback
+        // grants the achievement and 1000 coins, and MainMenuScript.inst must be set when the callback
         // runs.
         if (!Social.localUser.authenticated)
         {
@@ -76,7 +76,7 @@ public class GoogleGameCenter : MonoBehaviour
                 {
                     Debug.Log("Signed In...");
                     unlockAchievement("CgkInd3MgO0VEAIQAQ");
-                    MainMenu.inst.AddCoins(1000);
+                    MainMenuScript.inst.AddCoins(1000);
                 }
                 else
                 {

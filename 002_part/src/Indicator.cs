@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class Indicator : MonoBehaviour {
     public GameObject arrow;
     private Camera mainCamera;
+    private Vector3 frontVectorCamera, backVectorCamera;
 
     // Use this for initialization
     void Start () {

@@ -4,6 +4,17 @@ public class MainMenuScript : MonoBehaviour
 {
 
 	public GameObject ExitDialouge, RateDialouge,privacyDial;
+	public static MainMenuScript inst;
+
+	public void AddCoins(int coins)
+	{
+		PlayerPrefs.SetInt("GameScore", PlayerPrefs.GetInt("GameScore") + coins);
+	}
+
+	public void AddDiamonds(int diamonds)
+	{
+		PlayerPrefs.SetInt("Diamonds", PlayerPrefs.GetInt("Diamonds") + diamonds);
+	}
 
     public void PrivacyClick()
     {
@@ -34,6 +45,7 @@ public class MainMenuScript : MonoBehaviour
 
 	void Awake()
 	{
+		inst = this;
 		// Frees assets left over from the previous scene.
 		Resources.UnloadUnusedAssets();
        
@@ -108,7 +120,7 @@ public class MainMenuScript : MonoBehaviour
 			PlayerPrefs.SetInt("AlreadyRated", 1);
 			RateDialouge.SetActive(false);
              GoogleGameCenter.unlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER");
-			MainMenu.inst.AddDiamonds(20);
+			MainMenuScript.inst.AddDiamonds(20);
 		}
 	}
 

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on the car: while IsNitro is set (GamePlayScript.NoseClicked), the car gains speed along
+/// its forward direction each frame.
+/// </summary>
+public class VehicleNitro : MonoBehaviour
+{
+	public static bool IsNitro;
+	public float acceleration = 10f;
+
+	void Update()
+	{
+		if (IsNitro)
+		{
+			GetComponent<Rigidbody>().velocity += transform.forward * acceleration * Time.deltaTime;
+		}
+	}
+}
