@@ -6,7 +6,12 @@ using UnityEngine;
 /// </summary>
 public class VehicleNitro : MonoBehaviour
 {
-	public static bool IsNitro;
+	// The same flag as GamePlayScript.IsNitro, which each level clears on Start.
+	public static bool IsNitro
+	{
+		get { return GamePlayScript.IsNitro; }
+		set { GamePlayScript.IsNitro = value; }
+	}
 	public float acceleration = 10f;
 
 	void Update()
