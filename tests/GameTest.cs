@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,8 +9,12 @@ using Xunit;
 /// <summary>Each test starts from a clean engine and empty PlayerPrefs, at the splash.</summary>
 public abstract class GameTest
 {
+	/// <summary>What the scripts and stand-ins print.</summary>
+	protected readonly StringWriter Log = new StringWriter();
+
 	protected GameTest()
 	{
+		Console.SetOut(Log);
 		Host.Clear();
 		Scenes.Register();
 		Host.LoadFirst();
@@ -23,6 +29,8 @@ public abstract class GameTest
 	protected static int Pref(string key) => PlayerPrefs.GetInt(key);
 	protected static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 	protected static bool Shown(string name) => Find(name).activeInHierarchy;
+
+	protected int Ads => Log.ToString().Split("interstitial shown").Length - 1;
 
 	protected static void ToMenu() => Play("wait 4");
 	protected static void ToLevel(int index) => Play("wait 4", "click LevelSelectionScript.SelectLevel " + index, "wait 4");

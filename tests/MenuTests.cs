@@ -45,12 +45,12 @@ public class MenuTests : GameTest
 		PlayerPrefs.SetInt("RemoveAds", 1);
 		Play("key Escape", "wait 0.1");
 		Assert.True(Shown("ExitDialouge"));
-		Assert.Null(GameObject.Find("ISMediationManager"));
+		Assert.Equal(0, Ads);
 		Play("click MainMenuScript.CancleExit");
 		Assert.False(Shown("ExitDialouge"));
 		PlayerPrefs.SetInt("RemoveAds", 0);
 		Play("key Escape", "wait 0.1");
-		Assert.NotNull(GameObject.Find("ISMediationManager"));
+		Assert.Equal(1, Ads);
 		Play("click MainMenuScript.ConfirmExit");
 		Assert.True(Host.HasQuit);
 	}
