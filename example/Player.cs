@@ -12,7 +12,7 @@ public static class Player
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
-		string rest = words.Length > 1 ? words[1] : null;
+		string rest = words.Length > 1 ? words[1] : null, name = string.Join(' ', words.Skip(1));
 		GameObject car = VehicleManagerScript.SelectedCar;
 		switch (words[0])
 		{
@@ -28,7 +28,7 @@ public static class Player
 				foreach (GameObject g in Host.Objects.Where(g => g.activeInHierarchy).ToArray()) g.SendMessage("OnColorChange", color);
 				break;
 			case "show":
-				if (rest != null) Show(Host.Objects.FirstOrDefault(g => g.name == rest));
+				if (rest != null) Show(Host.Objects.FirstOrDefault(g => g.name == name));
 				else
 				{
 					foreach (GameObject g in Host.Objects.Where(g => g.activeInHierarchy && g.GetComponent<Text>() != null)) Console.WriteLine(g.name + ": " + g.GetComponent<Text>().text);

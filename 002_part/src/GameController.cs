@@ -768,7 +768,7 @@ public class GameController : MonoBehaviour
     {
         Invoke("ShowAds", 1);
         changeTarget();
-        driftingVal = 0;
+        driftingVal = 1;
         isTaskComplete = false;
         CheckpoinMode_UI.SetActive(false);
         driftmode_UI.SetActive(false);
@@ -813,13 +813,12 @@ public class GameController : MonoBehaviour
     #region Time Trial Methods
 
     /// <summary>
-    /// Clears isTimeTaskComplete right after Update set it. Update's timer checks still also
-    /// require isTimemode.
+    /// Runs once at the time-out: isTimeTaskComplete, set by Update, stays set so the timer
+    /// stops until the trial starts again.
     /// </summary>
     public void FaildtoCompleteTime()
     {
         SelectedPoint.SetActive(false);
-        isTimeTaskComplete = false;
         for (int i = 0; i < totalChilds; i++)
         {
             SelectedPoint.transform.GetChild(i).gameObject.SetActive(false);
