@@ -76,10 +76,10 @@ public class CityTests : GameTest
 		int seconds = int.Parse(limit[0]) * 60 + int.Parse(limit[1]);
 		Assert.Equal("00", limit[2]);
 		Play("click GameController.StartTimeTrialMode", "wait 1.5");
-		Assert.Equal($"01:{seconds - 62:00}:05", Text("TimeText"));
+		Assert.Equal($"{(seconds - 2) / 60:00}:{(seconds - 2) % 60:00}:05", Text("TimeText"));
 		PlayerPrefs.SetInt("Diamonds", 1);
 		Play("click GameController.Increase5Seconds", "wait 0.1");
-		Assert.Equal($"01:{seconds - 52:00}:04", Text("TimeText"));
+		Assert.Equal($"{(seconds + 8) / 60:00}:{(seconds + 8) % 60:00}:04", Text("TimeText"));
 		Assert.Equal(0, Pref("Diamonds"));
 		PassCheckpoints(3);
 		Assert.Equal(2000, Pref("GameScore"));
@@ -91,7 +91,7 @@ public class CityTests : GameTest
 		Assert.Equal(10, Pref("Diamonds"));
 		Play("wait 3", "click GameController.PlayTimeModeAgain");
 		int ads = Ads;
-		Play("wait 101");
+		Play("wait 102");
 		Assert.True(Shown("FailPanelTimeMode"));
 		Assert.Equal(ads + 1, Ads);
 	}

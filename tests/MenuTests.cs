@@ -66,8 +66,9 @@ public class MenuTests : GameTest
 		Assert.Equal(1000, Pref("GameScore"));
 		Assert.Single(Host.Objects.Where(g => g.GetComponent<GoogleGameCenter>() != null));
 		GoogleGameCenter.SubmitScore("board", 5);
-		Assert.Equal(5, Social.Active.scores["board"]);
-		Assert.True(Social.Active.achievements.ContainsKey("CgkInd3MgO0VEAIQAQ"));
+		Play("click MainMenuScript.ShowLeaderboard", "click MainMenuScript.ShowAchievements");
+		Assert.Contains("Play Games leaderboard: board 5", Log.ToString());
+		Assert.Contains("Play Games achievements: CgkInd3MgO0VEAIQAQ 100%", Log.ToString());
 	}
 
 	[Fact]

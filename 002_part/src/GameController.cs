@@ -257,7 +257,7 @@ public class GameController : MonoBehaviour
         AllCheckPoints = GameObject.Find("All_Check_Point");
         CheckPointsLevels = GameObject.Find("CheckPointsLevels");
         changeTarget();
-        currentPoint=lastNumber = TotalChilds = 0;
+        currentPoint = TotalChilds = 0;
         currentTime = 0;
         totalChilds = 0;
         randparkour = 5;
