@@ -64,7 +64,7 @@ public static class Player
 		if (g == null) { Console.WriteLine("no such object"); return; }
 		string line = $"{g.name}: {(g.activeSelf ? "active" : "inactive")}, position {g.transform.position}, z angle {g.transform.eulerAngles.z:0.#}";
 		if (g.GetComponent<Text>() is Text text && text != null) line += $", text \"{text.text}\"";
-		if (g.GetComponent<Image>() is Image image && image != null) line += $", fill {image.fillAmount:0.###}, alpha {image.color.a:0.##}";
+		if (g.GetComponent<Image>() is Image image && image != null) line += $", fill {image.fillAmount:0.###}, colour {image.color}";
 		if (g.GetComponent<Button>() is Button button && button != null) line += $", button enabled {button.enabled}, interactable {button.interactable}";
 		Console.WriteLine(line);
 	}

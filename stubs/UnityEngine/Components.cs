@@ -1,7 +1,6 @@
 // Stand-in for Unity's built-in components and assets (UnityEngine): camera, rigid body,
 // colliders, sound, particles, materials and animators. Nothing is rendered or heard.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -11,7 +10,7 @@ namespace UnityEngine
 		/// <summary>The camera on the active object tagged MainCamera.</summary>
 		public static Camera main =>
 			Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 		public Rect pixelRect => new Rect(0, 0, 2560, 1440);
 
 		/// <summary>A perspective projection from the camera's pose; z is the depth along its view.</summary>
@@ -44,9 +43,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		public bool isPlaying;
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public static class AudioListener
@@ -68,8 +66,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		internal Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) => bools[name] = value;
+		public void SetBool(string name, bool value) { }
 	}
 }
 
