@@ -19,7 +19,6 @@ namespace UnityEngine
 			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => o != null;
 
 		/// <summary>A plain copy of a game object (its name and tag) at the given pose.</summary>
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
