@@ -62,7 +62,7 @@ public static class Player
 	static void Show(GameObject g)
 	{
 		if (g == null) { Console.WriteLine("no such object"); return; }
-		string line = $"{g.name}: {(g.activeSelf ? "active" : "inactive")}, position {g.transform.position}, z angle {g.transform.eulerAngles.z:0.#}";
+		string line = $"{g.name}: {(g.activeSelf ? "active" : "inactive")}, position {g.transform.position}, angles {g.transform.eulerAngles}";
 		if (g.GetComponent<Text>() is Text text && text != null) line += $", text \"{text.text}\"";
 		if (g.GetComponent<Image>() is Image image && image != null) line += $", fill {image.fillAmount:0.###}, colour {image.color}";
 		if (g.GetComponent<Button>() is Button button && button != null) line += $", button enabled {button.enabled}, interactable {button.interactable}";

@@ -2,7 +2,9 @@ using System;
 using UnityEngine;
 
 // The start: does the engine's part. It loads scene 0, then plays the player's input lines from
-// standard input, one a line, until the input ends or the game quits.
+// standard input, one a line, until the input ends or the game quits. PlayerPrefs are kept in
+// playerprefs.txt in the folder where it is started.
+Host.SavePrefsIn("playerprefs.txt");
 Scenes.Register();
 Host.LoadFirst();
 string line;

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -29,6 +30,18 @@ namespace UnityEngine
 		public static IReadOnlyList<string> Labels => Engine.labels;
 		public static IReadOnlyDictionary<string, int> Prefs => PlayerPrefs.ints;
 
+		/// <summary>Keeps PlayerPrefs in this file from one start to the next, as Unity does: loads it now, writes it on each change.</summary>
+		public static void SavePrefsIn(string path)
+		{
+			PlayerPrefs.file = path;
+			if (!File.Exists(path)) return;
+			foreach (string line in File.ReadAllLines(path))
+			{
+				int i = line.LastIndexOf('=');
+				PlayerPrefs.ints[line.Substring(0, i)] = int.Parse(line.Substring(i + 1));
+			}
+		}
+
 		/// <summary>Forgets every object, scene, saved preference and signed-in player.</summary>
 		public static void Clear()
 		{
@@ -41,6 +54,7 @@ namespace UnityEngine
 			Engine.loaded = -1;
 			Engine.quit = false;
 			PlayerPrefs.ints.Clear();
+			PlayerPrefs.file = null;
 			Input.next.Clear();
 			Input.down.Clear();
 			Time.timeScale = 1;
@@ -169,7 +183,12 @@ namespace UnityEngine
 	{
 		internal static Dictionary<string, int> ints = new Dictionary<string, int>();
 		public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out int v) ? v : defaultValue;
-		public static void SetInt(string key, int value) => ints[key] = value;
+		internal static string file;
+		public static void SetInt(string key, int value)
+		{
+			ints[key] = value;
+			if (file != null) File.WriteAllLines(file, ints.Select(p => p.Key + "=" + p.Value));
+		}
 	}
 
 	public class AsyncOperation
