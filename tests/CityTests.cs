@@ -125,7 +125,7 @@ public class CityTests : GameTest
 		Play("wait 2.1");
 		Assert.True(Shown("GameCompletePanel"));
 		Assert.Equal(1, Pref("Firstdrift"));
-		Assert.True(Pref("GameScore") > 2000);
+		Assert.Equal(2000 + reward, Pref("GameScore"));
 		Play("click GameController.PlayAgainDriftMode", "drive 10 0 0", "wait 1");
 		Assert.InRange(GameController.driftAdd, 9, 10.5f);
 	}
@@ -135,13 +135,13 @@ public class CityTests : GameTest
 	{
 		Play("enter parkour");
 		int reward = int.Parse(Text("_parkourRewardCashText"));
-		Play("click GameController.StartParkourMode");
+		PlayerPrefs.SetInt("Diamonds", 6);
+		Play("click GameController.StartParkourMode", "click GameController.SkipCheckpoint", "click GameController.StartParkourMode");
 		Assert.False(Shown("envCash"));
 		Assert.True(Shown("skipBtn"));
 		PassCheckpoints(1);
 		Assert.False(Course.GetChild(0).gameObject.activeSelf);
 		Assert.True(Course.GetChild(1).gameObject.activeSelf);
-		PlayerPrefs.SetInt("Diamonds", 5);
 		for (int skip = 0; skip < 3; skip++)
 		{
 			Assert.True(Shown("skipBtn"));
@@ -242,5 +242,10 @@ public class CityTests : GameTest
 		Assert.True(arrow.activeSelf);
 		Assert.Equal(2440, arrow.transform.position.x);
 		Assert.InRange(arrow.transform.position.y, 700, 800);
+		Screen.width = 1920;
+		Screen.height = 1080;
+		Play("wait 0.1");
+		Assert.True(arrow.activeSelf);
+		Assert.Equal(1800, arrow.transform.position.x);
 	}
 }

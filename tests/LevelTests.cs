@@ -128,9 +128,11 @@ public class LevelTests : GameTest
 		Play("click GamePlayScript.LightsStatus false");
 		Assert.Equal(100f / 255f, FindObjectMaterial().color.r);
 		Vector3 at = Car.transform.position;
+		Car.transform.eulerAngles = new Vector3(0, 30, 180);
 		Play("click GamePlayScript.ResetCar");
 		Assert.Equal(at, Car.transform.position);
 		Assert.Equal(Vector3.zero, Car.GetComponent<Rigidbody>().velocity);
+		Assert.Equal(new Vector3(0, 30, 0), Car.transform.eulerAngles);
 	}
 
 	static Material FindObjectMaterial() => Object.FindObjectOfType<GamePlayScript>().backLightMat;

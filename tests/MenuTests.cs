@@ -30,6 +30,7 @@ public class MenuTests : GameTest
 		Reload();
 		Assert.True(Shown("RateDialouge"));
 		Play("click MainMenuScript.LikeClicked");
+		Assert.Contains("[open market://details?id=com.example.drivinggame]", Log.ToString());
 		Assert.False(Shown("RateDialouge"));
 		Assert.Equal(20, Pref("Diamonds"));
 		Assert.Equal(100, Social.Active.achievements["ACHIEVEMENT_ID_PLACEHOLDER"]);

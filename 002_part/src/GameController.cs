@@ -292,7 +292,7 @@ public class GameController : MonoBehaviour
                 driftAddText.text = "" + (int)driftAdd+"/";
             }
             // Once the drift target is met, the running counter stops updating and both labels
-            // turn green. isTaskComplete is cleared again when drifting restarts.
+            // turn green. isTaskComplete and the colour are reset when drifting restarts.
             if(driftAdd >= TotalDriftToComplete)
             {
                 isTaskComplete = true;
@@ -320,8 +320,8 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Lifts the car one unit and turns it, adding 90 more degrees on each call. rotation.x, y and
-    /// z are quaternion components, not Euler angles.
+    /// Lifts the car one unit, sets it upright and turns it from its heading by rot degrees, which
+    /// grows by 90 on each call.
     /// </summary>
     public void ResetCar()
     {
@@ -331,7 +331,7 @@ public class GameController : MonoBehaviour
         m_currentCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
         oneplus = 1;
         m_currentCar.transform.position = new Vector3(m_currentCar.transform.position.x, m_currentCar.transform.position.y +oneplus, m_currentCar.transform.position.z);
-        m_currentCar.transform.rotation = Quaternion.Euler(new Vector3(m_currentCar.transform.rotation.x, m_currentCar.transform.rotation.y + rot, m_currentCar.transform.rotation.z));
+        m_currentCar.transform.rotation = Quaternion.Euler(new Vector3(0, m_currentCar.transform.eulerAngles.y + rot, 0));
         rot = rot + 90;
         m_currentCar.SetActive(true);
         oneplus = 0;
@@ -419,7 +419,7 @@ public class GameController : MonoBehaviour
         completeSound.Play();
         GameFailStuntPanel.SetActive(true);
         ReviveButton.interactable = true;
-        StartCoroutine(CountDown());
+        StartCoroutine("CountDown");
        
      
         
@@ -434,6 +434,7 @@ public class GameController : MonoBehaviour
     {
 
         DriftScript.isfinish = false;
+        StopCoroutine("CountDown");
         ReviveButton.interactable = true;
         GameFailStuntPanel.SetActive(false);
         VehicleManagerScript.SelectedCar.SetActive(false);
@@ -633,6 +634,7 @@ public class GameController : MonoBehaviour
         skipBtn.SetActive(true);
         isparkour = true;
         currentPoint = 0;
+        skipNo = 0;
         RCC_Settings.Instance.behaviorType = RCC_Settings.BehaviorType.Simulator;
         ParkourPanel.SetActive(false);
         AllCheckPoints.SetActive(false);
@@ -694,6 +696,7 @@ public class GameController : MonoBehaviour
         currentPoint = 0;
         driftAdd = 0;
         isTaskComplete = false;
+        driftAddText.color = TotalDriftText.color = Color.white;
         DriftScript.nextPoint = 1;
         RCC_Settings.Instance.behaviorType = RCC_Settings.BehaviorType.Drift;
         driftPanel.SetActive(false);
@@ -761,13 +764,12 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// rand has just been rerolled, so the count-up target and the credit below both read the next
-    /// course's drift reward.
+    /// The count-up and the credit read the drift reward of the course just driven; the next course
+    /// is picked once it is credited.
     /// </summary>
     void GameCompleteDrift()
     {
         Invoke("ShowAds", 1);
-        changeTarget();
         driftingVal = 1;
         isTaskComplete = false;
         CheckpoinMode_UI.SetActive(false);
@@ -786,9 +788,7 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Same as UpdateTotalCash, but adds DriftCashArray[rand]. GameCompleteDrift called
-    /// changeTarget before its tween, so rand here is the newly picked course, which may not be the
-    /// one just driven.
+    /// Same as UpdateTotalCash, but adds DriftCashArray[rand], then picks the next course.
     /// </summary>
     void UpdateTotalCashDrift()
     {
@@ -802,6 +802,7 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("Best", Total);
         GoogleGameCenter.SubmitScore("LEADERBOARD_ID", PlayerPrefs.GetInt("Best"));
         iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", c, "onupdate", "UpdateTotalCashTextDrift"));
+        changeTarget();
 
     }
     void UpdateTotalCashTextDrift(float val)

@@ -79,7 +79,7 @@ public class GamePlayScript : MonoBehaviour
 		g.SetActive (false);
 		g.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 		g.transform.position = new Vector3 (g.transform.position.x,g.transform.position.y,g.transform.position.z);
-		g.transform.rotation = Quaternion.Euler (g.transform.rotation.x, g.transform.rotation.y,g.transform.rotation.z);
+		g.transform.rotation = Quaternion.Euler (0, g.transform.eulerAngles.y, 0);
 		rot += 90;
 		g.SetActive (true);
 	}
@@ -410,7 +410,7 @@ public class GamePlayScript : MonoBehaviour
 		GameFailStuntPanel.SetActive (true);
 		ReviveButton.interactable = true;
 		Invoke ("ShowAds",1f);
-		StartCoroutine (CountDown());
+		StartCoroutine ("CountDown");
 	}
 
 	/// <summary>
@@ -435,6 +435,7 @@ public class GamePlayScript : MonoBehaviour
 
 	public void Respawncar()
 	{
+		StopCoroutine ("CountDown");
 		ReviveButton.interactable = true;
 		GameFailStuntPanel.SetActive (false);
 		VehicleManagerScript.SelectedCar.SetActive (false);
@@ -519,7 +520,7 @@ public class GamePlayScript : MonoBehaviour
 			// The bar aims at progress plus 0.2 and moves 0.5 per second. At progress 0.9 it
 			// passes 0.9 after about 1.8 s from empty, and the scene then activates.
 			loadingBar.fillAmount = Mathf.MoveTowards (loadingBar.fillAmount, sceneLoadingOperation.progress + 0.2f, Time.deltaTime * 0.5f);
-			if(loadingBar.fillAmount>sceneLoadingOperation.progress)
+			if(loadingBar.fillAmount>0.9f)
 			{
 				sceneLoadingOperation.allowSceneActivation = true;
 			}

@@ -60,7 +60,7 @@ public class GameStartScript : MonoBehaviour
             // The bar fills at 0.5 per second toward progress + 0.2. From empty it passes 0.9
             // after about 1.8 s, and the scene then activates.
             loadingBar.fillAmount = Mathf.MoveTowards(loadingBar.fillAmount, sceneLoadingOperation.progress + 0.2f, Time.deltaTime * 0.5f);
-            if (loadingBar.fillAmount > sceneLoadingOperation.progress)
+            if (loadingBar.fillAmount > 0.9f)
                 sceneLoadingOperation.allowSceneActivation = true;
         }
     }

@@ -39,49 +39,52 @@ public partial class Indicator : MonoBehaviour {
 
         Vector2 screenPosition = Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
 
-        // Assumes a 2560x1440 screen centred at (1280,720) with a 120-pixel margin. The side is
+        // The screen's centre, and its right and top edges less the 120-pixel margin. The side is
         // flipped when behind, because a point behind the camera projects to the opposite side.
+        float centreX = Screen.width / 2f, centreY = Screen.height / 2f;
+        float rightEdge = Screen.width - 120f, topEdge = Screen.height - 120f;
         float edgeScreenPositionX = 
-            screenPosition.x <= 1280f && !isBehind 
-            || screenPosition.x > 1280f && isBehind 
+            screenPosition.x <= centreX && !isBehind 
+            || screenPosition.x > centreX && isBehind 
             ? 120 
-            : 2440;
+            : rightEdge;
         float edgeScreenPositionY =
-            screenPosition.y <= 720f && !isBehind
-            || screenPosition.y > 720f && isBehind
+            screenPosition.y <= centreY && !isBehind
+            || screenPosition.y > centreY && isBehind
             ? 120
-            : 1320;
+            : topEdge;
 
-        // Intersects the line from centre to target with the chosen horizontal edge. E.g. target
-        // (1920,1080) in front: (1320-720)*640/360+1280 ≈ 2347, on the top edge. At y = 720 this
-        // becomes infinite and fails the range check, so the vertical edge is used.
-        float edgeScreenPositionYByX = ((edgeScreenPositionY - 720f) * (screenPosition.x - 1280f) / (screenPosition.y - 720f)) + 1280f;
-        float edgeScreenPositionXByY = ((screenPosition.y - 720f) / (screenPosition.x - 1280f) * (edgeScreenPositionX - 1280f)) + 720f;
+        // Intersects the line from centre to target with the chosen horizontal edge. E.g. on a
+        // 2560x1440 screen, target (1920,1080) in front: (1320-720)*640/360+1280 ≈ 2347, on the
+        // top edge. At the centre's height this becomes infinite and fails the range check, so the
+        // vertical edge is used.
+        float edgeScreenPositionYByX = ((edgeScreenPositionY - centreY) * (screenPosition.x - centreX) / (screenPosition.y - centreY)) + centreX;
+        float edgeScreenPositionXByY = ((screenPosition.y - centreY) / (screenPosition.x - centreX) * (edgeScreenPositionX - centreX)) + centreY;
 
-        arrow.transform.position = edgeScreenPositionYByX <= 2440f && edgeScreenPositionYByX >= 120f 
+        arrow.transform.position = edgeScreenPositionYByX <= rightEdge && edgeScreenPositionYByX >= 120f 
             ? new Vector2(edgeScreenPositionYByX, edgeScreenPositionY) 
             : new Vector2(edgeScreenPositionX, edgeScreenPositionXByY);
 
-        // Relies on the position reading back exactly as the edge constants just assigned. The top
+        // Relies on the position reading back exactly as the edge values just assigned. The top
         // edge falls through to the last branch.
         if (arrow.transform.position.x == 120f) {
-            arrow.transform.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.y, 120f, 1320f, 135, 45));
+            arrow.transform.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.y, 120f, topEdge, 135, 45));
         }
-        else if (arrow.transform.position.x == 2440f) {
-            arrow.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.y, 120f, 1320f, -135, -45));
+        else if (arrow.transform.position.x == rightEdge) {
+            arrow.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.y, 120f, topEdge, -135, -45));
         }
         else if (arrow.transform.position.y == 120f) {
-            arrow.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.x, 120f, 2440f, 135, 225));
+            arrow.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.x, 120f, rightEdge, 135, 225));
         }
         else {
-            arrow.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.x, 120f, 2440f, 45, -45));
+            arrow.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.x, 120f, rightEdge, 45, -45));
         }
 
         // The arrow hides only when the target is in front and inside the margin.
         if (screenPosition.x > 120f 
-                && screenPosition.x < 2440f 
+                && screenPosition.x < rightEdge 
                 && screenPosition.y > 120f 
-                && screenPosition.y < 1320f
+                && screenPosition.y < topEdge
                 && !isBehind)
         {
             if (arrow.activeSelf) {

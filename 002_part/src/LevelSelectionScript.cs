@@ -141,7 +141,7 @@ public class LevelSelectionScript : MonoBehaviour
 			// The target is progress+0.2, so the bar can overtake progress. At 0.5 per second it
 			// reaches 0.9 in about 1.8 s, then the scene activates.
 			loadingBar.fillAmount = Mathf.MoveTowards(loadingBar.fillAmount, sceneLoadingOperation.progress + 0.2f, Time.deltaTime * 0.5f);
-			if (loadingBar.fillAmount > sceneLoadingOperation.progress)
+			if (loadingBar.fillAmount > 0.9f)
 			{
 				sceneLoadingOperation.allowSceneActivation = true;
 			}

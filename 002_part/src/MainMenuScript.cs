@@ -116,7 +116,7 @@ public class MainMenuScript : MonoBehaviour
 		// good, and grants 20 diamonds.
 		if (Application.internetReachability != NetworkReachability.NotReachable)
 		{
-			Application.OpenURL("market://details?q=com.example.drivinggame");
+			Application.OpenURL("market://details?id=com.example.drivinggame");
 			PlayerPrefs.SetInt("AlreadyRated", 1);
 			RateDialouge.SetActive(false);
              GoogleGameCenter.unlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER");

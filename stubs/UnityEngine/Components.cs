@@ -11,7 +11,7 @@ namespace UnityEngine
 		public static Camera main =>
 			Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 		const float fieldOfView = 60;
-		public Rect pixelRect => new Rect(0, 0, 2560, 1440);
+		public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
 
 		/// <summary>A perspective projection from the camera's pose; z is the depth along its view.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position)

@@ -59,13 +59,15 @@ namespace UnityEngine
 			Input.down.Clear();
 			Time.timeScale = 1;
 			Time.deltaTime = 0;
+			Screen.width = 2560;
+			Screen.height = 1440;
 			Social.Active = new SocialPlatforms.Local();
 		}
 	}
 
 	internal static class Engine
 	{
-		internal class Routine { public MonoBehaviour owner; public IEnumerator steps; public float wait; public int frame; }
+		internal class Routine { public MonoBehaviour owner; public IEnumerator steps; public string name; public float wait; public int frame; }
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Routine> routines = new List<Routine>();
@@ -160,7 +162,7 @@ namespace UnityEngine
 				if (m.started && Runs(m)) m.Call("Update");
 			foreach (Routine r in routines.ToArray())
 			{
-				if (r.owner.destroyed) { routines.Remove(r); continue; }
+				if (r.owner.destroyed || !routines.Contains(r)) { routines.Remove(r); continue; }
 				if (r.frame == frame || (r.wait -= Time.deltaTime) > 1e-4f) continue;
 				Resume(r);
 			}
@@ -208,6 +210,12 @@ namespace UnityEngine
 		public static void OpenURL(string url) => Debug.Log("[open " + url + "]");
 		public static void Quit() { Debug.Log("[application quit]"); Engine.quit = true; }
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+	}
+
+	public static class Screen
+	{
+		/// <summary>The screen's size in pixels: 2560x1440 unless a test sets another.</summary>
+		public static int width = 2560, height = 1440;
 	}
 
 	public static class QualitySettings

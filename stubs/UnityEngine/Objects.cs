@@ -145,11 +145,15 @@ namespace UnityEngine
 		public static void print(object message) => Debug.Log(message);
 
 		/// <summary>Runs to the first yield now; the engine resumes it on later frames.</summary>
-		public Coroutine StartCoroutine(IEnumerator routine)
+		public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
+		/// <summary>Started by its method's name, it can be stopped by that name.</summary>
+		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null), methodName);
+		Coroutine StartCoroutine(IEnumerator routine, string name)
 		{
-			Engine.Resume(new Engine.Routine { owner = this, steps = routine });
+			Engine.Resume(new Engine.Routine { owner = this, steps = routine, name = name });
 			return new Coroutine();
 		}
+		public void StopCoroutine(string methodName) => Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName);
 
 		public void Invoke(string methodName, float time) => StartCoroutine(CallLater(methodName, time));
 		IEnumerator CallLater(string methodName, float time)
