@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Indicator : MonoBehaviour {
+public class Indicator : MonoBehaviour {
     public GameObject arrow;
     private Camera mainCamera;
     private Vector3 frontVectorCamera, backVectorCamera;
@@ -68,7 +68,7 @@ public partial class Indicator : MonoBehaviour {
         // Relies on the position reading back exactly as the edge values just assigned. The top
         // edge falls through to the last branch.
         if (arrow.transform.position.x == 120f) {
-            arrow.transform.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.y, 120f, topEdge, 135, 45));
+            arrow.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.y, 120f, topEdge, 135, 45));
         }
         else if (arrow.transform.position.x == rightEdge) {
             arrow.transform.eulerAngles = new Vector3(0, 0, RemapValueRange(arrow.transform.position.y, 120f, topEdge, -135, -45));
