@@ -9,7 +9,7 @@ public class LevelSelectionScript : MonoBehaviour
 
 	private Button[] locks;
 	private Image[] locks_Img;
-	string leve = "City", levelname="City";
+	string selectedMode = "City", levelname="City";
 
 	bool startingGame;
 	AsyncOperation sceneLoadingOperation;
@@ -21,7 +21,7 @@ public class LevelSelectionScript : MonoBehaviour
 	void Start()
 	{
         
-        leve = "City";
+        selectedMode = "City";
 		Time.timeScale = 1;
 		// LocksParent needs at least 20 children, each with its lock image as child index 1.
 		locks = new Button[20];
@@ -59,16 +59,16 @@ public class LevelSelectionScript : MonoBehaviour
 
 	public void CityClicked()
 	{
-		leve = "City";
+		selectedMode = "City";
 	}
 	public void LevelsClick()
 	{
-		leve = "Levels";
+		selectedMode = "Levels";
 	}
 
 	public void StartClicked()
 	{
-		if (leve == "City")
+		if (selectedMode == "City")
 		{
 			levelname = "City";
 			StartGame();
