@@ -102,7 +102,6 @@ public class GameController : MonoBehaviour
     int timecomplete;
     int driftcomplete;
     int parkourcomplete;
-    int oneplus;
     int lastNumber;
     
     /// <summary>
@@ -325,16 +324,14 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void ResetCar()
     {
-        GameObject m_currentCar = VehicleManagerScript.SelectedCar;
-        m_currentCar.SetActive(false);
+        GameObject currentCar = VehicleManagerScript.SelectedCar;
+        currentCar.SetActive(false);
        
-        m_currentCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
-        oneplus = 1;
-        m_currentCar.transform.position = new Vector3(m_currentCar.transform.position.x, m_currentCar.transform.position.y +oneplus, m_currentCar.transform.position.z);
-        m_currentCar.transform.rotation = Quaternion.Euler(new Vector3(0, m_currentCar.transform.eulerAngles.y + rot, 0));
+        currentCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        currentCar.transform.position = new Vector3(currentCar.transform.position.x, currentCar.transform.position.y + 1, currentCar.transform.position.z);
+        currentCar.transform.rotation = Quaternion.Euler(new Vector3(0, currentCar.transform.eulerAngles.y + rot, 0));
         rot = rot + 90;
-        m_currentCar.SetActive(true);
-        oneplus = 0;
+        currentCar.SetActive(true);
        
     }
 
@@ -549,13 +546,12 @@ public class GameController : MonoBehaviour
             int cashvalue = PlayerPrefs.GetInt("GameScore");
             int t = cashvalue;
             cashvalue += 1000;
-            int c = cashvalue;
              PlayerPrefs.SetInt("GameScore", cashvalue);
             int Total = PlayerPrefs.GetInt("Best");
             Total += cashvalue;
             PlayerPrefs.SetInt("Best", Total);
             GoogleGameCenter.SubmitScore("LEADERBOARD_ID", PlayerPrefs.GetInt("Best"));
-            iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", c, "onupdate", "UpdateTotalCashText"));
+            iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", cashvalue, "onupdate", "UpdateTotalCashText"));
 
             PlayerPrefs.SetInt("FirstParkour", 1);
         }
@@ -613,13 +609,12 @@ public class GameController : MonoBehaviour
         int cashvalue = PlayerPrefs.GetInt("GameScore");
         int t = cashvalue;
         cashvalue += checkPointCash;
-        int c = cashvalue;
         PlayerPrefs.SetInt("GameScore", cashvalue);
         int Total = PlayerPrefs.GetInt("Best");
         Total += cashvalue;
         PlayerPrefs.SetInt("Best", Total);
         GoogleGameCenter.SubmitScore("LEADERBOARD_ID", PlayerPrefs.GetInt("Best"));
-        iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", c, "onupdate", "UpdateTotalCashText"));
+        iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", cashvalue, "onupdate", "UpdateTotalCashText"));
 
     }
     void UpdateTotalCashText(float val)
@@ -734,13 +729,12 @@ public class GameController : MonoBehaviour
             int cashvalue = PlayerPrefs.GetInt("GameScore");
             int t = cashvalue;
             cashvalue += 1000;
-            int c = cashvalue;
             PlayerPrefs.SetInt("GameScore", cashvalue);
             int Total = PlayerPrefs.GetInt("Best");
             Total += cashvalue;
             PlayerPrefs.SetInt("Best", Total);
             GoogleGameCenter.SubmitScore("LEADERBOARD_ID", PlayerPrefs.GetInt("Best"));
-            iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", c, "onupdate", "UpdateTotalCashText"));
+            iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", cashvalue, "onupdate", "UpdateTotalCashText"));
 
             PlayerPrefs.SetInt("Firstdrift", 1);
         }
@@ -795,13 +789,12 @@ public class GameController : MonoBehaviour
         int cashvalue = PlayerPrefs.GetInt("GameScore");
         int t = cashvalue;
         cashvalue += DriftCashArray[rand];
-        int c = cashvalue;
         PlayerPrefs.SetInt("GameScore", cashvalue);
         int Total = PlayerPrefs.GetInt("Best");
         Total += cashvalue;
         PlayerPrefs.SetInt("Best", Total);
         GoogleGameCenter.SubmitScore("LEADERBOARD_ID", PlayerPrefs.GetInt("Best"));
-        iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", c, "onupdate", "UpdateTotalCashTextDrift"));
+        iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", cashvalue, "onupdate", "UpdateTotalCashTextDrift"));
         changeTarget();
 
     }
@@ -902,13 +895,12 @@ public class GameController : MonoBehaviour
             int cashvalue = PlayerPrefs.GetInt("GameScore");
             int t = cashvalue;
             cashvalue += 1000;
-            int c = cashvalue;
             PlayerPrefs.SetInt("GameScore", cashvalue);
             int Total = PlayerPrefs.GetInt("Best");
             Total += cashvalue;
             PlayerPrefs.SetInt("Best", Total);
             GoogleGameCenter.SubmitScore("LEADERBOARD_ID", PlayerPrefs.GetInt("Best"));
-            iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", c, "onupdate", "UpdateTotalCashText"));
+            iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", cashvalue, "onupdate", "UpdateTotalCashText"));
 
             PlayerPrefs.SetInt("FirstTime", 1);
         }
@@ -955,13 +947,12 @@ public class GameController : MonoBehaviour
         int cashvalue = PlayerPrefs.GetInt("GameScore");
         int t = cashvalue;
         cashvalue += checkPointCash;
-        int c = cashvalue;
         PlayerPrefs.SetInt("GameScore", cashvalue);
         int Total = PlayerPrefs.GetInt("Best");
         Total += cashvalue;
         PlayerPrefs.SetInt("Best", Total);
         GoogleGameCenter.SubmitScore("LEADERBOARD_ID", PlayerPrefs.GetInt("Best"));
-        iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", c, "onupdate", "UpdateTotalCashText1"));
+        iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", cashvalue, "onupdate", "UpdateTotalCashText1"));
 
     }
     void UpdateTotalCashText1(float val)
@@ -1010,13 +1001,12 @@ public class GameController : MonoBehaviour
                 int cashvalue = PlayerPrefs.GetInt("GameScore");
                 int t = cashvalue;
                 cashvalue += 1000;
-                int c = cashvalue;
                 PlayerPrefs.SetInt("GameScore", cashvalue);
                 int Total = PlayerPrefs.GetInt("Best");
                 Total += cashvalue;
                 PlayerPrefs.SetInt("Best", Total);
                 GoogleGameCenter.SubmitScore("LEADERBOARD_ID", PlayerPrefs.GetInt("Best"));
-                iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", c, "onupdate", "UpdateTotalCashText"));
+                iTween.ValueTo(gameObject, iTween.Hash("from", t, "to", cashvalue, "onupdate", "UpdateTotalCashText"));
 
                 PlayerPrefs.SetInt("Firststunt", 1);
             }

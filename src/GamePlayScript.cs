@@ -241,7 +241,6 @@ public class GamePlayScript : MonoBehaviour
         int Default_Totalcash = PlayerPrefs.GetInt("GameScore");
         int a = Default_Totalcash;
         Default_Totalcash += Levelscash[n] * 2;
-        int b = Default_Totalcash;
         PlayerPrefs.SetInt("GameScore", Default_Totalcash);
 
         int score = PlayerPrefs.GetInt("Best");
@@ -250,7 +249,7 @@ public class GamePlayScript : MonoBehaviour
         GoogleGameCenter.SubmitScore("YOUR_LEADERBOARD_HIGH_CASH_ID", PlayerPrefs.GetInt("Best"));
 
 		
-		iTween.ValueTo(gameObject, iTween.Hash("from", a, "to",b,
+		iTween.ValueTo(gameObject, iTween.Hash("from", a, "to",Default_Totalcash,
                 "onupdate", "UpdateTotalCashText"));
         doubleCashbtn.SetActive(false);
 	}
@@ -286,7 +285,6 @@ public class GamePlayScript : MonoBehaviour
         int Default_Totalcash = PlayerPrefs.GetInt("GameScore");
         int a = Default_Totalcash;
         Default_Totalcash += Levelscash[n];
-        int b = Default_Totalcash;
         PlayerPrefs.SetInt("GameScore", Default_Totalcash);
 
         int score = PlayerPrefs.GetInt("Best");
@@ -294,7 +292,7 @@ public class GamePlayScript : MonoBehaviour
         PlayerPrefs.SetInt("Best", score);
         GoogleGameCenter.SubmitScore("YOUR_LEADERBOARD_HIGH_CASH_ID", PlayerPrefs.GetInt("Best"));
 
-        iTween.ValueTo(gameObject, iTween.Hash("from", a, "to",b,
+        iTween.ValueTo(gameObject, iTween.Hash("from", a, "to",Default_Totalcash,
                 "onupdate", "UpdateTotalCashText"));
     }
 
