@@ -74,7 +74,7 @@ public class DriftScript : MonoBehaviour
 	{
 		PointEffect.SetActive (true);
 		// Places the effect 8 units below the checkpoint it was passed at.
-		PointEffect.transform.position=new Vector3(g.gameObject.transform.position.x,g.gameObject.transform.position.y-8,g.gameObject.transform.position.z);
+		PointEffect.transform.position=new Vector3(g.transform.position.x,g.transform.position.y-8,g.transform.position.z);
 
 		yield return new WaitForSeconds (1f);
 		PointEffect.SetActive (false);
